@@ -10,12 +10,7 @@ using System.Runtime.CompilerServices;
 using System.Linq.Expressions;
 using System.Net.Security;
 using Microsoft.Win32;
-using Aspose.Pdf.Text;
-using Paragraph = Aspose.Pdf.Paragraph;
-using Aspose.Pdf.Forms;
-using Aspose.Pdf;
 
-using BetterFolderBrowserNS;
 using System.Reflection.Emit;
 using System.Threading.Tasks;
 
@@ -31,7 +26,7 @@ namespace MBOXConverterWizard
         /// non-empty, is a prefix dropped from folderPath. When several type flags are set, contact
         /// wins, then calendar, notes and tasks.
         /// </summary>
-        private void c364e9c551c8667501676293f150a596e(int sourceType, string impersonatedUser, ref Aspose.Email.Clients.Exchange.ExchangeFolderInfo targetFolder, string folderPath, string rootFolderName, bool isMailFolder, bool isContactFolder, bool isCalendarFolder, bool isNoteFolder, bool isTaskFolder, bool useCustomParent)
+        private void RecreateMailboxFolder(int sourceType, string impersonatedUser, ref Aspose.Email.Clients.Exchange.ExchangeFolderInfo targetFolder, string folderPath, string rootFolderName, bool isMailFolder, bool isContactFolder, bool isCalendarFolder, bool isNoteFolder, bool isTaskFolder, bool useCustomParent)
         {
             // The catch at the end swallows every failure, including token acquisition and client
             // creation. The caller learns of them only through targetFolder.

@@ -9,7 +9,6 @@ using System.Resources;
 using System.Globalization;
 using Microsoft.Win32;
 using System.Linq;
-using Domino;
 
 namespace MBOXConverterWizard
 {
@@ -122,7 +121,7 @@ namespace MBOXConverterWizard
                 strTemp += "\\" + @"ExportedTempData";
                 string subFolder = string.Empty;
                 TreeNode fileNode = null;
-                string[] files = Directory.GetFiles(strSource, "*.*", SearchOption.TopDirectoryOnly);
+                string[] files = Array.ConvertAll(Directory.GetFiles(strSource, "*.*", SearchOption.TopDirectoryOnly), p => p.Replace('/', '\\'));
                 for (int i = 0; i < files.Length; i++)
                 {
                     if (bStopProcess)
@@ -289,7 +288,7 @@ namespace MBOXConverterWizard
                 subFolder = string.Empty;
                 // Subfolders are listed in the order Directory.GetDirectories returns them, which
                 // is not guaranteed to be sorted.
-                string[] Folders = Directory.GetDirectories(strSource, "*.*", SearchOption.TopDirectoryOnly);
+                string[] Folders = Array.ConvertAll(Directory.GetDirectories(strSource, "*.*", SearchOption.TopDirectoryOnly), p => p.Replace('/', '\\'));
                 for (int i = 0; i < Folders.Length; i++)
                 {
                     if (bStopProcess)

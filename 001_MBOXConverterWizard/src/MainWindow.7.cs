@@ -7,22 +7,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
-using iTextSharp;
-using iTextSharp.text;
-using iTextSharp.text.pdf.security;
-using iTextSharp.text.pdf;
 using System.Net.Mail;
-using CSEmail = Aspose.Email.Mail;
-using CEDirectory;
-using UtilityXML;
 using System.Security.Cryptography;
-using BetterFolderBrowserNamespace;
-using UseOffice;
-using ChilkatNet = Chilkat;
-using Chilkat;
 using Microsoft.Identity.Client;
-using Domino;
-using Aspose.Pdf;
 
 
 
@@ -145,7 +132,7 @@ namespace MBOXConverterWizard
                         string[] directories = Directory.GetDirectories(this.sourcePathTextBox.Text, "*", SearchOption.TopDirectoryOnly);
                         for (int i = 0; i < directories.Length; i++)
                         {
-                            this.subDirectories.Add(directories[i]);
+                            this.subDirectories.Add(directories[i].Replace('/', '\\'));
                         }
                     }
                     else
@@ -166,7 +153,7 @@ namespace MBOXConverterWizard
                 else
                 {
                     string text2 = string.Empty;
-                    string[] fileNames = this.mboxOpenFileDialog.FileNames;
+                    string[] fileNames = Array.ConvertAll(this.mboxOpenFileDialog.FileNames, p => p.Replace('/', '\\'));
                     int num = fileNames.Length;
                     bool flag3 = fileNames.Length > 0;
                     if (flag3)
@@ -299,7 +286,7 @@ namespace MBOXConverterWizard
                 if (flag)
                 {
                     this.filesSelected = true;
-                    string[] fileNames = this.mboxOpenFileDialog.FileNames;
+                    string[] fileNames = Array.ConvertAll(this.mboxOpenFileDialog.FileNames, p => p.Replace('/', '\\'));
                     int num = fileNames.Length;
                     flag = num > 0;
                     if (flag)
@@ -365,7 +352,7 @@ namespace MBOXConverterWizard
                     this.mailboxNames.Clear();
                     this.srcMboxFiles.Clear();
                     this.srcFoldersList.Clear();
-                    this.strSourceDirectory = this.sourcePathTextBox.Text;
+                    this.strSourceDirectory = this.sourcePathTextBox.Text.Replace('/', '\\');
                     this.ListSelectedPath = list;
                     for (int i = 0; i < this.ListSelectedPath.Count; i++)
                     {

@@ -573,6 +573,8 @@ namespace MBOXConverterWizard
                         blRetryCalendar = blIsCalendar;
                         blRetryTask = blIsTask;
                         blRetryContact = blIsContact;
+                        retryParentFolder = blIsNote;
+                        retryFolderOptions = blMID_isFolderFile;
 
                         // At most two attempts. A third pass breaks out before trying, and
                         // targetFolderInfo then keeps the empty ExchangeFolderInfo created above
