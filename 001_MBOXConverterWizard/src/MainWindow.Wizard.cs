@@ -83,10 +83,13 @@ namespace MBOXConverterWizard
         public MainWindow()
         {
             InitializeComponent();
-            appDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MBOXConverterWizard").Replace('/', '\\');
+            string programFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MBOXConverterWizard");
+            appDataPath = programFolder.Replace('/', '\\');
             m_strDefaultPath = appDataPath;
             c861e797c6564d47ecc8fbff8c50a4f42 = appDataPath + "\\Temp\\";
-            strReportFolder = appDataPath + "\\Report";
+            // In the system's own form and ending in a separator, so that the report's path reaches
+            // the text viewer whole also where the process arguments treat "\" as an escape (Mono).
+            strReportFolder = Path.Combine(programFolder, "Report") + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(c861e797c6564d47ecc8fbff8c50a4f42);
             Directory.CreateDirectory(strReportFolder);
             appTitle = Text;

@@ -1,0 +1,54 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace MBOXConverterWizard.Tests
+{
+    public class SourceTreeTests
+    {
+        private static MainWindow Scan(string source, bool includeSubfolders)
+        {
+            MainWindow window = Wizard.Open();
+            Wizard.Get<TextBox>(window, "sourcePathTextBox").Text = Wizard.WindowsPath(source);
+            Wizard.Set(window, "strSourceDirectory", Wizard.WindowsPath(source));
+            Wizard.Get<CheckBox>(window, "includeSubfoldersCheckBox").Checked = includeSubfolders;
+            Wizard.Call(window, "FillTree");
+            return window;
+        }
+
+        private static TreeNode Node(TreeNode parent, string path)
+        {
+            foreach (string name in path.Split('/'))
+            {
+                parent = parent?.Nodes[name];
+            }
+            return parent;
+        }
+
+        private static TreeNode Root(MainWindow window)
+        {
+            return Wizard.Get<TreeView>(window, "folderTreeView").Nodes[0];
+        }
+
+        [Fact]
+        public void FolderScanShowsMailFilesMergesSbdFoldersAndSkipsOthers()
+        {
+            string source = Mail.ThunderbirdSource();
+            using (MainWindow window = Scan(source, true))
+            {
+                TreeNode root = Root(window);
+                Assert.Equal(Wizard.WindowsPath(source), root.Text);
+                Assert.Equal(new[] { "Archive", "Local Folders" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(n => n).ToArray());
+                Assert.Equal(new[] { "Inbox", "Sent" }, Node(root, "Local Folders").Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(n => n).ToArray());
+                TreeNode work = Node(root, "Local Folders/Inbox/Work");
+                Assert.Equal(Wizard.WindowsPath(Path.Combine(source, "Local Folders", "Inbox.sbd", "Work")), work.Tag);
+                Assert.Equal(Wizard.WindowsPath(Path.Combine(source, "Archive.mbox")), Node(root, "Archive").Tag);
+                Assert.Equal(21, Node(root, "Archive").ImageIndex);
+                Assert.EndsWith(": added", Wizard.Get<Label>(window, "loadingLabel").Text);
+            }
+        }
+    }
+}
