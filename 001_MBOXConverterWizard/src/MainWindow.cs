@@ -1062,7 +1062,7 @@ namespace MBOXConverterWizard
                                     // begins with "/" is joined directly, and a bare name gets a
                                     // "/" added. For example, "tenant/Export" and "/A/B" give
                                     // "tenant/Export/A/B".
-                                    if (strExchangeFolderName.IndexOf('/', 0) == -1)
+                                    if (strExchangeFolderName.IndexOf('/', 0) != 0)
                                     {
                                         strFullFolderName = global_Connecting_folderName + "/" + strExchangeFolderName;
                                     }

@@ -1,7 +1,7 @@
 // Stand-in for the paid Aspose.Email library (see README.md, "Stand-ins"). Its "server" is a folder
 // on this machine, named by the EWS address: each mailbox is a sub-folder named by its SMTP address,
-// a mail folder is a folder (its type, when it has one, is recorded in the file .foldertype inside),
-// and a message is an .eml file in it.
+// a mail folder is a folder (its type, when it has one, is recorded in the file .foldertype inside,
+// a display name other than its folder name in .displayname), and a message is an .eml file in it.
 using System;
 using System.IO;
 using System.Net;
@@ -49,6 +49,10 @@ namespace Aspose.Email.Clients.Exchange.WebService
     internal class FolderStoreClient : IEWSClient
     {
         private const string TypeFile = ".foldertype";
+
+        // A folder whose display name is not its folder name (a mailbox in another language) holds
+        // it in this file.
+        private const string DisplayNameFile = ".displayname";
 
         private static readonly string[] WellKnownFolders = { "Inbox", "Drafts", "Sent Items", "Deleted Items", "Outbox", "Journal", "Junk E-mail", "Calendar", "Contacts", "Notes", "Tasks" };
 
@@ -179,7 +183,8 @@ namespace Aspose.Email.Clients.Exchange.WebService
         private static ExchangeFolderInfo Describe(string folder)
         {
             string name = Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar));
-            return new ExchangeFolderInfo { Uri = folder, DisplayName = Uri.UnescapeDataString(name) };
+            string displayNameFile = Path.Combine(folder, DisplayNameFile);
+            return new ExchangeFolderInfo { Uri = folder, DisplayName = File.Exists(displayNameFile) ? File.ReadAllText(displayNameFile).Trim() : Uri.UnescapeDataString(name) };
         }
     }
 }

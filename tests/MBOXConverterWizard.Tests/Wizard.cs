@@ -46,8 +46,22 @@ namespace MBOXConverterWizard.Tests
             }
         }
 
-        /// <summary>Runs action, closing each message box it opens; returns their texts.</summary>
-        public static List<string> CloseDialogs(Action action)
+        static Wizard()
+        {
+            // As the start command does: the text viewer stand-in first on PATH.
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(folder, "stubs", "bin")))
+            {
+                folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(folder, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
+        /// <summary>
+        /// Runs action, closing each message box that opens (on any thread) after handing its text to
+        /// onBox, until done says so (at most 60 s); returns the texts.
+        /// </summary>
+        public static List<string> CloseDialogs(Action action, Func<List<string>, bool> done = null, Action<string> onBox = null)
         {
             List<string> texts = new List<string>();
             using (Timer timer = new Timer { Interval = 50 })
@@ -56,15 +70,23 @@ namespace MBOXConverterWizard.Tests
                 {
                     foreach (Form form in new List<Form>(CollectionOf(Application.OpenForms)))
                     {
-                        if (form.GetType().Name.Contains("MessageBox"))
+                        if (form.GetType().Name.Contains("MessageBox") && !form.IsDisposed && form.Visible && form.Tag == null)
                         {
+                            form.Tag = texts;
                             texts.Add(MessageText(form));
-                            form.Close();
+                            onBox?.Invoke(texts[texts.Count - 1]);
+                            if (form.InvokeRequired) form.BeginInvoke(new MethodInvoker(form.Close)); else form.Close();
                         }
                     }
                 };
                 timer.Start();
                 action();
+                DateTime end = DateTime.Now.AddSeconds(60);
+                while (done != null && !done(texts) && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
             }
             return texts;
         }
