@@ -9,16 +9,6 @@ namespace MBOXConverterWizard.Tests
 {
     public class SourceTreeTests
     {
-        private static MainWindow Scan(string source, bool includeSubfolders)
-        {
-            MainWindow window = Wizard.Open();
-            Wizard.Get<TextBox>(window, "sourcePathTextBox").Text = Wizard.WindowsPath(source);
-            Wizard.Set(window, "strSourceDirectory", Wizard.WindowsPath(source));
-            Wizard.Get<CheckBox>(window, "includeSubfoldersCheckBox").Checked = includeSubfolders;
-            Wizard.Call(window, "FillTree");
-            return window;
-        }
-
         private static TreeNode Node(TreeNode parent, string path)
         {
             foreach (string name in path.Split('/'))
@@ -37,7 +27,7 @@ namespace MBOXConverterWizard.Tests
         public void FolderScanShowsMailFilesMergesSbdFoldersAndSkipsOthers()
         {
             string source = Mail.ThunderbirdSource();
-            using (MainWindow window = Scan(source, true))
+            using (MainWindow window = SelectionTests.ScanAndCheck(source))
             {
                 TreeNode root = Root(window);
                 Assert.Equal(Wizard.WindowsPath(source), root.Text);
