@@ -196,6 +196,7 @@ namespace MBOXConverterWizard
                                 // Picked files all get icon index 22, whatever their name.
                                 object obj3 = this.folderTreeView.Invoke(new Add(this.Add1), new object[] { nodex2, text4, 22, 22 });
                                 TreeNode treeNode = this.lastAddedNode;
+                                treeNode.Tag = text2;
                             }
                         }
                         this.mboxOpenFileDialog.FileName = fileNames[0];

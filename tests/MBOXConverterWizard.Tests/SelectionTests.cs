@@ -96,6 +96,7 @@ namespace MBOXConverterWizard.Tests
                 TreeNode root = Wizard.Get<TreeView>(window, "folderTreeView").Nodes[0];
                 Assert.Equal(Wizard.WindowsPath(source), root.Text);
                 Assert.Equal("Inbox", root.Nodes[0].Text);
+                Assert.Equal(Wizard.WindowsPath(Path.Combine(source, "Inbox.mbox")), root.Nodes[0].Tag);
                 Assert.Equal(Wizard.WindowsPath(source), Wizard.Get<string>(window, "strSourceDirectory"));
             }
         }
