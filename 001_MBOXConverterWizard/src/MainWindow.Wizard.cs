@@ -188,17 +188,11 @@ namespace MBOXConverterWizard
                 Invoke(new Action<long>(ReportSelectionCount), count);
                 return;
             }
-            blMailboxFolders = true;
             folderGridView.Rows.Clear();
             for (int i = 0; i < srcFoldersList.Count; i++)
             {
                 string folder = srcFoldersList[i].ToString();
                 folderGridView.Rows.Add(i + 1, folder.Substring(strSourceDirectory.LastIndexOf('\\') + 1));
-                string mboxFile = srcMboxFiles[i].ToString();
-                if (mboxFile.Length <= strSourceDirectory.Length + 1 || mboxFile.IndexOf('\\', strSourceDirectory.Length + 1) == -1)
-                {
-                    blMailboxFolders = false;
-                }
             }
             selectionCountLabel.Text = "Selection " + count + ": " + srcFoldersList.Count + " folder(s)";
             wizardTabControl.SelectedIndex = 1;
@@ -251,6 +245,15 @@ namespace MBOXConverterWizard
 
         private void OpenFirstTargetWizard()
         {
+            // Decided from the rows left on Select Folders: true when every mailbox lies inside a sub-folder of the source.
+            blMailboxFolders = true;
+            foreach (string mboxFile in srcMboxFiles)
+            {
+                if (mboxFile.Length <= strSourceDirectory.Length + 1 || mboxFile.IndexOf('\\', strSourceDirectory.Length + 1) == -1)
+                {
+                    blMailboxFolders = false;
+                }
+            }
             wizardTabControl.SelectedIndex = 2;
             saveOptionsPanel.Visible = false;
             serverSettingsPanel.Visible = true;

@@ -52,7 +52,6 @@ namespace MBOXConverterWizard.Tests
                 Assert.Equal(Wizard.Get<ArrayList>(window, "srcMboxFiles").Cast<string>(), Wizard.Get<ArrayList>(window, "srcFoldersList").Cast<string>());
                 Assert.Contains(Wizard.WindowsPath(Path.Combine(source, "Local Folders", "Sent")), Wizard.Get<ArrayList>(window, "srcMboxFiles").Cast<string>());
                 Assert.Equal(new[] { "Local Folders" }, Wizard.Get<List<string>>(window, "mailboxNames"));
-                Assert.True(Wizard.Get<bool>(window, "blMailboxFolders"));
                 Assert.Equal(1, Wizard.Get<TabControl>(window, "wizardTabControl").SelectedIndex);
             }
         }
@@ -65,6 +64,7 @@ namespace MBOXConverterWizard.Tests
             {
                 LoadSelection(window);
                 Assert.Equal(2, GridFolders(window).Length);
+                Wizard.CloseDialogs(() => Wizard.Call(window, "StartMigration_Click", null, EventArgs.Empty));
                 Assert.False(Wizard.Get<bool>(window, "blMailboxFolders"));
             }
         }
@@ -104,18 +104,30 @@ namespace MBOXConverterWizard.Tests
         [Fact]
         public void RowMenuRemovesItsRowFromTheGridAndTheLists()
         {
-            string source = Mail.ThunderbirdSource();
-            using (MainWindow window = ScanAndCheck(source, "Local Folders/Inbox", "Local Folders/Sent"))
+            Import import = new Import(Mail.ThunderbirdSource(), "Archive", "Local Folders/Inbox", "Local Folders/Sent");
+            using (MainWindow window = import.Window)
             {
-                LoadSelection(window);
-                string removed = GridFolders(window)[0];
-                Wizard.Get<ContextMenuStrip>(window, "rowContextMenu").Tag = 0;
+                string removed = GridFolders(window).Single(f => f.EndsWith("Archive.mbox"));
+                Wizard.Get<ContextMenuStrip>(window, "rowContextMenu").Tag = Array.IndexOf(GridFolders(window), removed);
                 Wizard.Get<ToolStripMenuItem>(window, "removeRowMenuItem").PerformClick();
                 Assert.DoesNotContain(removed, GridFolders(window));
-                Assert.Single(GridFolders(window));
-                Assert.Single(Wizard.Get<ArrayList>(window, "srcMboxFiles"));
-                Assert.Single(Wizard.Get<ArrayList>(window, "srcFoldersList"));
-                Assert.EndsWith(Path.GetFileName((string)Wizard.Get<ArrayList>(window, "srcFoldersList")[0]), GridFolders(window)[0]);
+                Assert.Equal(2, GridFolders(window).Length);
+                Assert.Equal(2, Wizard.Get<ArrayList>(window, "srcMboxFiles").Count);
+                Assert.Equal(2, Wizard.Get<ArrayList>(window, "srcFoldersList").Count);
+                Assert.DoesNotContain(Wizard.Get<ArrayList>(window, "srcFoldersList").Cast<string>(), f => f.EndsWith("Archive.mbox"));
+                // The Archive row lay directly in the source; once it is gone every mailbox lies in a sub-folder.
+                Wizard.Get<TabControl>(window, "wizardTabControl").SelectedIndex = 1;
+                ((Button)import.Control("nextButton")).PerformClick();
+                import.Check("rbt_ImpersonatingAdmin");
+                DataGridViewRow row = ((DataGridView)import.Control("accountMapGridView")).Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "Local Folders");
+                row.Cells[0].Value = true;
+                row.Cells[2].Value = "boss@example.com";
+                Directory.CreateDirectory(Path.Combine(import.Server, "boss@example.com"));
+                import.Finish();
+                Assert.True(Wizard.Get<bool>(window, "blMailboxFolders"));
+                Assert.Equal(2, import.Count("boss@example.com", "Inbox"));
+                Assert.Equal(1, import.Count("boss@example.com", "Sent Items"));
+                Assert.Equal(3, import.Total());
             }
         }
 
