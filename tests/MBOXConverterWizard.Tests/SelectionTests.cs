@@ -119,12 +119,11 @@ namespace MBOXConverterWizard.Tests
                 Wizard.Get<TabControl>(window, "wizardTabControl").SelectedIndex = 1;
                 ((Button)import.Control("nextButton")).PerformClick();
                 import.Check("rbt_ImpersonatingAdmin");
-                DataGridViewRow row = ((DataGridView)import.Control("accountMapGridView")).Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "Local Folders");
-                row.Cells[0].Value = true;
-                row.Cells[2].Value = "boss@example.com";
+                Wizard.Get<List<string>>(window, "Gene_AccountCheckBoxList").Add("Local Folders");
+                Wizard.Get<List<string>>(window, "gene_txtmigratedmail").Add("boss@example.com");
                 Directory.CreateDirectory(Path.Combine(import.Server, "boss@example.com"));
-                import.Finish();
                 Assert.True(Wizard.Get<bool>(window, "blMailboxFolders"));
+                import.Run();
                 Assert.Equal(2, import.Count("boss@example.com", "Inbox"));
                 Assert.Equal(1, import.Count("boss@example.com", "Sent Items"));
                 Assert.Equal(3, import.Total());
