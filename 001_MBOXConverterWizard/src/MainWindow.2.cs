@@ -84,12 +84,15 @@ namespace MBOXConverterWizard
                         }
                         catch { }
                         // Root-folder mode uses the mailbox root itself as the parent. Otherwise,
-                        // one new parent folder is created under the root with the computed path.
+                        // the parent folder with the computed path is reused, or created under the
+                        // root.
                         parentFolderInfo = cl.GetFolderInfo(uri);
                     }
                     else
                     {
-                        parentFolderInfo = cl.CreateFolder(uri, Exchange2013Path);
+                        cl.FolderExists(uri, Exchange2013Path, out parentFolderInfo);
+                        if ((object)parentFolderInfo == null)
+                            parentFolderInfo = cl.CreateFolder(uri, Exchange2013Path);
                     }
                 }
 
@@ -616,6 +619,7 @@ namespace MBOXConverterWizard
                                                         }
                                                         catch
                                                         {
+                                                            Client.UseSlashAsFolderSeparator = true;
                                                             Client.FolderExists(tempFolderInfo.Uri, fallbackFolderName, out imapFolder);
                                                             if ((object)imapFolder == null)
                                                             {
@@ -642,6 +646,7 @@ namespace MBOXConverterWizard
                                                             }
                                                             catch
                                                             {
+                                                                Client.UseSlashAsFolderSeparator = true;
                                                                 Client.FolderExists(tempFolderInfo.Uri, fallbackFolderName, out imapFolder);
                                                                 if ((object)imapFolder == null)
                                                                 {
@@ -668,6 +673,7 @@ namespace MBOXConverterWizard
                                                                 }
                                                                 catch
                                                                 {
+                                                                    Client.UseSlashAsFolderSeparator = true;
                                                                     Client.FolderExists(tempFolderInfo.Uri, fallbackFolderName, out imapFolder);
                                                                     if ((object)imapFolder == null)
                                                                     {
@@ -694,6 +700,7 @@ namespace MBOXConverterWizard
                                                                     }
                                                                     catch
                                                                     {
+                                                                        Client.UseSlashAsFolderSeparator = true;
                                                                         Client.FolderExists(tempFolderInfo.Uri, fallbackFolderName, out imapFolder);
                                                                         if ((object)imapFolder == null)
                                                                         {
@@ -963,8 +970,8 @@ namespace MBOXConverterWizard
                                                                                             // UseSlashAsFolderSeparator is switched off only for
                                                                                             // the typed CreateFolder call and set back to true
                                                                                             // right after. If CreateFolder throws, the restore
-                                                                                            // is skipped, and the outer catch resets the flag to
-                                                                                            // true.
+                                                                                            // is skipped, and the enclosing catch resets the flag
+                                                                                            // to true.
                                                                                             Client.UseSlashAsFolderSeparator = false;
                                                                                             imapFolder = Client.CreateFolder(mailboxInfo.CalendarUri, destFolder, ExchangeFolderType.Calendar);
                                                                                             Client.UseSlashAsFolderSeparator = true;
@@ -1044,6 +1051,7 @@ namespace MBOXConverterWizard
                                                                                                     }
                                                                                                     catch
                                                                                                     {
+                                                                                                        Client.UseSlashAsFolderSeparator = true;
                                                                                                         Client.FolderExists(mailboxInfo.RootUri, fallbackFolderName, out imapFolder);
                                                                                                         if ((object)imapFolder == null)
                                                                                                         {
@@ -1070,6 +1078,7 @@ namespace MBOXConverterWizard
                                                                                                         }
                                                                                                         catch
                                                                                                         {
+                                                                                                            Client.UseSlashAsFolderSeparator = true;
                                                                                                             Client.FolderExists(mailboxInfo.RootUri, fallbackFolderName, out imapFolder);
                                                                                                             if ((object)imapFolder == null)
                                                                                                             {
@@ -1096,6 +1105,7 @@ namespace MBOXConverterWizard
                                                                                                             }
                                                                                                             catch
                                                                                                             {
+                                                                                                                Client.UseSlashAsFolderSeparator = true;
                                                                                                                 Client.FolderExists(mailboxInfo.RootUri, fallbackFolderName, out imapFolder);
                                                                                                                 if ((object)imapFolder == null)
                                                                                                                 {
@@ -1122,6 +1132,7 @@ namespace MBOXConverterWizard
                                                                                                                 }
                                                                                                                 catch
                                                                                                                 {
+                                                                                                                    Client.UseSlashAsFolderSeparator = true;
                                                                                                                     Client.FolderExists(mailboxInfo.RootUri, fallbackFolderName, out imapFolder);
                                                                                                                     if ((object)imapFolder == null)
                                                                                                                     {
@@ -1149,7 +1160,7 @@ namespace MBOXConverterWizard
                                             }
                                         }
                                     }
-                                    catch { }
+                                    catch { Client.UseSlashAsFolderSeparator = true; }
                                 }
                                 else
                                 {
@@ -1179,11 +1190,10 @@ namespace MBOXConverterWizard
                                     destFolder = folderPath.Replace(StringDecoder.Decode(2100), StringDecoder.Decode(23353));
 
                                     String destFolder2 = String.Empty;
-                                    // If the converted path has no '/', a separator is inserted
-                                    // before it is appended to the full target path. Otherwise the
-                                    // path is appended as it is, so it is expected to already
-                                    // begin with '/'.
-                                    if (destFolder.IndexOf('/', 0) == -1)
+                                    // If the converted path does not begin with '/', a separator
+                                    // is inserted before it is appended to the full target path.
+                                    // Otherwise the path is appended as it is.
+                                    if (destFolder.IndexOf('/', 0) != 0)
                                     {
                                         destFolder2 = Exchange2013FullPath + StringDecoder.Decode(23353) + destFolder;
                                     }
@@ -1211,7 +1221,7 @@ namespace MBOXConverterWizard
                                         destFolder = folderPath.Replace(StringDecoder.Decode(2100), StringDecoder.Decode(23353));
 
                                         String destFolder2 = String.Empty;
-                                        if (destFolder.IndexOf('/', 0) == -1)
+                                        if (destFolder.IndexOf('/', 0) != 0)
                                         {
                                             destFolder2 = Exchange2013FullPath + StringDecoder.Decode(23353) + destFolder;
                                         }
@@ -1235,7 +1245,7 @@ namespace MBOXConverterWizard
                                             destFolder = folderPath.Replace(StringDecoder.Decode(2100), StringDecoder.Decode(23353));
 
                                             String destFolder2 = String.Empty;
-                                            if (destFolder.IndexOf('/', 0) == -1)
+                                            if (destFolder.IndexOf('/', 0) != 0)
                                             {
                                                 destFolder2 = Exchange2013FullPath + StringDecoder.Decode(23353) + destFolder;
                                             }
@@ -1259,7 +1269,7 @@ namespace MBOXConverterWizard
                                                 destFolder = folderPath.Replace(StringDecoder.Decode(2100), StringDecoder.Decode(23353));
 
                                                 String destFolder2 = String.Empty;
-                                                if (destFolder.IndexOf('/', 0) == -1)
+                                                if (destFolder.IndexOf('/', 0) != 0)
                                                 {
                                                     destFolder2 = Exchange2013FullPath + StringDecoder.Decode(23353) + destFolder;
                                                 }
@@ -1281,7 +1291,7 @@ namespace MBOXConverterWizard
                                                 destFolder = folderPath.Replace(StringDecoder.Decode(2100), StringDecoder.Decode(23353));
 
                                                 String destFolder2 = String.Empty;
-                                                if (destFolder.IndexOf('/', 0) == -1)
+                                                if (destFolder.IndexOf('/', 0) != 0)
                                                 {
                                                     destFolder2 = Exchange2013FullPath + StringDecoder.Decode(23353) + destFolder;
                                                 }
@@ -1319,7 +1329,7 @@ namespace MBOXConverterWizard
                         // target.
                         ReadFolderStructure(i, 23, null, destFolderPath, srcFoldersList[i].ToString(), string.Empty, null, null, imapFolder, srcMboxFiles[i].ToString());
                     }
-                    catch { continue; }
+                    catch { showAdditionalMessage = true; continue; }
                 }
 
                 String msg2 = string.Empty;

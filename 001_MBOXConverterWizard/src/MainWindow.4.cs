@@ -335,13 +335,11 @@ namespace MBOXConverterWizard
                     blContactsFolder = false;
                     blCalendarFolder = false;
                 }
-                else if (strTempmodifiedString.ToLower().EndsWith(".inbox") || strTempmodifiedString.ToLower().EndsWith(".mbox") || strTempmodifiedString.ToLower().EndsWith("UNREADABLE_SUFFIX_2"))
+                else if (strTempmodifiedString.ToLower().EndsWith(".calendar") || strTempmodifiedString.ToLower().EndsWith("calendar.mbox") || strTempmodifiedString.ToLower().EndsWith("UNREADABLE_SUFFIX_2"))
                 {
-                    // Because any name ending in ".mbox" matches here first, the calendar.mbox
-                    // test in the next branch only applies to names that did not end this way.
                     blCalendarFolder = true;
                 }
-                else if (strTempmodifiedString.ToLower().EndsWith("calendar.mbox") || strTempmodifiedString.ToLower().EndsWith(".contacts") || strTempmodifiedString.ToLower().EndsWith(".irish"))
+                else if (strTempmodifiedString.ToLower().EndsWith("contacts.mbox") || strTempmodifiedString.ToLower().EndsWith(".contacts") || strTempmodifiedString.ToLower().EndsWith(".irish"))
                 {
                     blContactsFolder = true;
                 }

@@ -81,13 +81,16 @@ namespace MBOXConverterWizard
                             {
                             }
                             // The field is replaced only after GetMailboxInfo succeeds for
-                            // impersonatedUser. If either call throws, the signed-in mailbox stays
-                            // the target and no error is shown.
+                            // impersonatedUser. If the lookup throws, the field is cleared and no
+                            // folder is made, so the signed-in mailbox never receives this user's
+                            // items.
                             Aspose.Email.Clients.Exchange.ExchangeMailboxInfo impersonatedMailbox = Client.GetMailboxInfo(impersonatedUser);
                             c2f590d28d8c1da0180ba36677c204ae6 = impersonatedMailbox;
                         }
                         catch (Exception e)
                         {
+                            c2f590d28d8c1da0180ba36677c204ae6 = null;
+                            return;
                         }
                     }
                 }
@@ -831,11 +834,11 @@ namespace MBOXConverterWizard
                             string folderName = relativePath.Replace(A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(2100), A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353));
                             string fullFolderName = string.Empty;
 
-                            // A name without '/' gets the separator string inserted after the
-                            // prefix. A name that already holds '/' is appended unchanged, so it
-                            // must begin with a separator for the prefix to stay its own segment.
+                            // A name that does not begin with '/' gets the separator string
+                            // inserted after the prefix. A name that begins with '/' is appended
+                            // unchanged, so the prefix stays its own segment.
                             // For example, prefix P and name A give P, the separator, then A.
-                            if (folderName.IndexOf('/', 0) == -1)
+                            if (folderName.IndexOf('/', 0) != 0)
                             {
                                 fullFolderName = cdccafc512297e3e63cebdce605a950d0 + A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353) + folderName;
                             }
@@ -862,7 +865,7 @@ namespace MBOXConverterWizard
                                 string folderName = relativePath.Replace(A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(2100), A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353));
                                 string fullFolderName = string.Empty;
 
-                                if (folderName.IndexOf('/', 0) == -1)
+                                if (folderName.IndexOf('/', 0) != 0)
                                 {
                                     fullFolderName = cdccafc512297e3e63cebdce605a950d0 + A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353) + folderName;
                                 }
@@ -887,7 +890,7 @@ namespace MBOXConverterWizard
                                     string folderName = relativePath.Replace(A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(2100), A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353));
                                     string fullFolderName = string.Empty;
 
-                                    if (folderName.IndexOf('/', 0) == -1)
+                                    if (folderName.IndexOf('/', 0) != 0)
                                     {
                                         fullFolderName = cdccafc512297e3e63cebdce605a950d0 + A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353) + folderName;
                                     }
@@ -911,7 +914,7 @@ namespace MBOXConverterWizard
                                         string folderName = relativePath.Replace(A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(2100), A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353));
                                         string fullFolderName = string.Empty;
 
-                                        if (folderName.IndexOf('/', 0) == -1)
+                                        if (folderName.IndexOf('/', 0) != 0)
                                         {
                                             fullFolderName = cdccafc512297e3e63cebdce605a950d0 + A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353) + folderName;
                                         }
@@ -933,7 +936,7 @@ namespace MBOXConverterWizard
                                         string folderName = relativePath.Replace(A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(2100), A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353));
                                         string fullFolderName = string.Empty;
 
-                                        if (folderName.IndexOf('/', 0) == -1)
+                                        if (folderName.IndexOf('/', 0) != 0)
                                         {
                                             fullFolderName = cdccafc512297e3e63cebdce605a950d0 + A.c8af9b789b47769eeb41e6502014e3b42.c49b979e49cbeffc51da5ce713f12e822(23353) + folderName;
                                         }

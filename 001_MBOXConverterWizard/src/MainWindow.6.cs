@@ -129,14 +129,13 @@ namespace MBOXConverterWizard
                         break;
                     }
                     subFolder = files[i];
-                    // The test runs on the full path, so ".zip" anywhere in the path, including in
-                    // a parent folder name, matches. StartsWith(".mbox") also looks at the full
+                    // The test runs on the full path, so StartsWith(".mbox") looks at the full
                     // path, not the file name.
-                    if (subFolder.ToLower().EndsWith(".mbox") || (subFolder.ToLower().EndsWith(".eml")) || (subFolder.ToLower().EndsWith(".emlx")) || subFolder.ToLower().StartsWith(".mbox") || subFolder.ToLower().IndexOf(".zip", 0) != -1)
+                    if (subFolder.ToLower().EndsWith(".mbox") || (subFolder.ToLower().EndsWith(".eml")) || (subFolder.ToLower().EndsWith(".emlx")) || subFolder.ToLower().StartsWith(".mbox") || subFolder.ToLower().EndsWith(".zip"))
                     {
-                        // Paths containing ".zip" enter this branch but are skipped here. They are
+                        // Files ending in ".zip" enter this branch but are skipped here. They are
                         // neither added nor checked for text headers.
-                        if (subFolder.ToLower().IndexOf(".zip", 0) == -1)
+                        if (!subFolder.ToLower().EndsWith(".zip"))
                         {
                             string firstNode = string.Empty;
                             int index = subFolder.ToString().LastIndexOf('\\');
@@ -147,47 +146,46 @@ namespace MBOXConverterWizard
                             string strFileName = firstNode;
                             // The Replace calls are case-sensitive and remove the text anywhere in
                             // the name, not only at the end. For example, "a.eml.mbox" becomes
-                            // "a", while ".Eml" is kept. The order matters: ".EML" runs before
-                            // ".EMLX", so "x.EMLX" becomes "xX".
+                            // "a", while ".Eml" is kept. The order matters: ".EMLX" and ".emlx" run
+                            // before ".EML" and ".eml", so "x.emlx" becomes "x".
+                            firstNode = firstNode.Replace(".EMLX", "");
+                            firstNode = firstNode.Replace(".emlx", "");
                             firstNode = firstNode.Replace(".EML", "");
                             firstNode = firstNode.Replace(".eml", "");
-                            firstNode = firstNode.Replace(".EMLX", "");
                             firstNode = firstNode.Replace(".emln", "");
                             firstNode = firstNode.Replace(".mbox", "");
                             int nImageOpen = 22;
-                            // Each test lowercases the name and then compares it with a mixed-case
-                            // literal, so a literal containing capitals can never match. Only the
-                            // lowercase checks, such as EndsWith("entwürfe"), take effect. The
-                            // first matching branch wins.
-                            if (firstNode.ToLower().Trim().Contains("Deleted Items") || firstNode.ToLower().Trim().Contains("Sent Items") || firstNode.ToLower().Trim().Contains("Trash") || firstNode.ToLower().Trim().Contains("Gelöschte Elemente") || firstNode.ToLower().Trim().Contains("Untitled") || firstNode.ToLower().Trim().Contains("ReceivedItems") || firstNode.ToLower().Trim().Contains("Sent"))
+                            // Each test lowercases the name and then compares it with a lowercase
+                            // literal. The first matching branch wins.
+                            if (firstNode.ToLower().Trim().Contains("deleted items") || firstNode.ToLower().Trim().Contains("sent items") || firstNode.ToLower().Trim().Contains("trash") || firstNode.ToLower().Trim().Contains("gelöschte elemente") || firstNode.ToLower().Trim().Contains("untitled") || firstNode.ToLower().Trim().Contains("receiveditems") || firstNode.ToLower().Trim().Contains("sent"))
                             {
                                 nImageOpen = 3;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Draft") || firstNode.ToLower().Trim().Contains("Drafts") || firstNode.ToLower().EndsWith("entwürfe"))
+                            else if (firstNode.ToLower().Trim().Contains("draft") || firstNode.ToLower().Trim().Contains("drafts") || firstNode.ToLower().EndsWith("entwürfe"))
                             {
                                 nImageOpen = 2;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Calendar") || firstNode.ToLower().Trim().Contains("Events"))
+                            else if (firstNode.ToLower().Trim().Contains("calendar") || firstNode.ToLower().Trim().Contains("events"))
                             {
                                 nImageOpen = 4;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("user@mail.example CALENDAR"))
+                            else if (firstNode.ToLower().Trim().Contains("user@mail.example calendar"))
                             {
                                 nImageOpen = 5;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Contact"))
+                            else if (firstNode.ToLower().Trim().Contains("contact"))
                             {
                                 nImageOpen = 8;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Mail preview") || firstNode.ToLower().Trim().Contains("Blog Feeds"))
+                            else if (firstNode.ToLower().Trim().Contains("mail preview") || firstNode.ToLower().Trim().Contains("blog feeds"))
                             {
                                 nImageOpen = 17;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Subscription"))
+                            else if (firstNode.ToLower().Trim().Contains("subscription"))
                             {
                                 nImageOpen = 13;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Task"))
+                            else if (firstNode.ToLower().Trim().Contains("task"))
                             {
                                 nImageOpen = 18;
                             }
@@ -245,35 +243,35 @@ namespace MBOXConverterWizard
                             firstNode = firstNode.Replace(".emln", "");
                             firstNode = firstNode.Replace(".mbox", "");
                             int nImageOpen = 22;
-                            if (firstNode.ToLower().Trim().Contains("Deleted Items") || firstNode.ToLower().Trim().Contains("Sent Items") || firstNode.ToLower().Trim().Contains("Trash") || firstNode.ToLower().Trim().Contains("Gelöschte Elemente") || firstNode.ToLower().Trim().Contains("Untitled") || firstNode.ToLower().Trim().Contains("ReceivedItems") || firstNode.ToLower().Trim().Contains("Sent"))
+                            if (firstNode.ToLower().Trim().Contains("deleted items") || firstNode.ToLower().Trim().Contains("sent items") || firstNode.ToLower().Trim().Contains("trash") || firstNode.ToLower().Trim().Contains("gelöschte elemente") || firstNode.ToLower().Trim().Contains("untitled") || firstNode.ToLower().Trim().Contains("receiveditems") || firstNode.ToLower().Trim().Contains("sent"))
                             {
                                 nImageOpen = 3;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Draft") || firstNode.ToLower().Trim().Contains("Drafts") || firstNode.ToLower().EndsWith("entwürfe"))
+                            else if (firstNode.ToLower().Trim().Contains("draft") || firstNode.ToLower().Trim().Contains("drafts") || firstNode.ToLower().EndsWith("entwürfe"))
                             {
                                 nImageOpen = 2;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Calendar") || firstNode.ToLower().Trim().Contains("Events"))
+                            else if (firstNode.ToLower().Trim().Contains("calendar") || firstNode.ToLower().Trim().Contains("events"))
                             {
                                 nImageOpen = 4;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("user@mail.example CALENDAR"))
+                            else if (firstNode.ToLower().Trim().Contains("user@mail.example calendar"))
                             {
                                 nImageOpen = 5;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Contact"))
+                            else if (firstNode.ToLower().Trim().Contains("contact"))
                             {
                                 nImageOpen = 8;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Mail preview") || firstNode.ToLower().Trim().Contains("Blog Feeds"))
+                            else if (firstNode.ToLower().Trim().Contains("mail preview") || firstNode.ToLower().Trim().Contains("blog feeds"))
                             {
                                 nImageOpen = 17;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Subscription"))
+                            else if (firstNode.ToLower().Trim().Contains("subscription"))
                             {
                                 nImageOpen = 13;
                             }
-                            else if (firstNode.ToLower().Trim().Contains("Task"))
+                            else if (firstNode.ToLower().Trim().Contains("task"))
                             {
                                 nImageOpen = 18;
                             }
@@ -316,35 +314,35 @@ namespace MBOXConverterWizard
                         firstNode = firstNode.Replace(".emln", "");
                         firstNode = firstNode.Replace(".mbox", "");
                         int nImageOpen = 21;
-                        if (firstNode.ToLower().Trim().Contains("Deleted Items") || firstNode.ToLower().Trim().Contains("Sent Items") || firstNode.ToLower().Trim().Contains("Trash") || firstNode.ToLower().Trim().Contains("Gelöschte Elemente") || firstNode.ToLower().Trim().Contains("Untitled") || firstNode.ToLower().Trim().Contains("ReceivedItems") || firstNode.ToLower().Trim().Contains("Sent"))
+                        if (firstNode.ToLower().Trim().Contains("deleted items") || firstNode.ToLower().Trim().Contains("sent items") || firstNode.ToLower().Trim().Contains("trash") || firstNode.ToLower().Trim().Contains("gelöschte elemente") || firstNode.ToLower().Trim().Contains("untitled") || firstNode.ToLower().Trim().Contains("receiveditems") || firstNode.ToLower().Trim().Contains("sent"))
                         {
                             nImageOpen = 3;
                         }
-                        else if (firstNode.ToLower().Trim().Contains("Draft") || firstNode.ToLower().Trim().Contains("Drafts") || firstNode.ToLower().EndsWith("entwürfe"))
+                        else if (firstNode.ToLower().Trim().Contains("draft") || firstNode.ToLower().Trim().Contains("drafts") || firstNode.ToLower().EndsWith("entwürfe"))
                         {
                             nImageOpen = 2;
                         }
-                        else if (firstNode.ToLower().Trim().Contains("Calendar") || firstNode.ToLower().Trim().Contains("Events"))
+                        else if (firstNode.ToLower().Trim().Contains("calendar") || firstNode.ToLower().Trim().Contains("events"))
                         {
                             nImageOpen = 4;
                         }
-                        else if (firstNode.ToLower().Trim().Contains("user@mail.example CALENDAR"))
+                        else if (firstNode.ToLower().Trim().Contains("user@mail.example calendar"))
                         {
                             nImageOpen = 5;
                         }
-                        else if (firstNode.ToLower().Trim().Contains("Contact"))
+                        else if (firstNode.ToLower().Trim().Contains("contact"))
                         {
                             nImageOpen = 8;
                         }
-                        else if (firstNode.ToLower().Trim().Contains("Mail preview") || firstNode.ToLower().Trim().Contains("Blog Feeds"))
+                        else if (firstNode.ToLower().Trim().Contains("mail preview") || firstNode.ToLower().Trim().Contains("blog feeds"))
                         {
                             nImageOpen = 17;
                         }
-                        else if (firstNode.ToLower().Trim().Contains("Subscription"))
+                        else if (firstNode.ToLower().Trim().Contains("subscription"))
                         {
                             nImageOpen = 13;
                         }
-                        else if (firstNode.ToLower().Trim().Contains("Task"))
+                        else if (firstNode.ToLower().Trim().Contains("task"))
                         {
                             nImageOpen = 18;
                         }
@@ -375,38 +373,39 @@ namespace MBOXConverterWizard
                                 int nImageOpen = 21;
                                 // Here the icon is picked before the ".ost" and extension text are
                                 // removed, so it is based on the raw folder name.
-                                if (firstNode.ToLower().Trim().Contains("Deleted Items") || firstNode.ToLower().Trim().Contains("Sent Items") || firstNode.ToLower().Trim().Contains("Trash") || firstNode.ToLower().Trim().Contains("Gelöschte Elemente") || firstNode.ToLower().Trim().Contains("Untitled") || firstNode.ToLower().Trim().Contains("ReceivedItems") || firstNode.ToLower().Trim().Contains("Sent"))
+                                if (firstNode.ToLower().Trim().Contains("deleted items") || firstNode.ToLower().Trim().Contains("sent items") || firstNode.ToLower().Trim().Contains("trash") || firstNode.ToLower().Trim().Contains("gelöschte elemente") || firstNode.ToLower().Trim().Contains("untitled") || firstNode.ToLower().Trim().Contains("receiveditems") || firstNode.ToLower().Trim().Contains("sent"))
                                 {
                                     nImageOpen = 3;
                                 }
-                                else if (firstNode.ToLower().Trim().Contains("Draft") || firstNode.ToLower().Trim().Contains("Drafts") || firstNode.ToLower().EndsWith("entwürfe"))
+                                else if (firstNode.ToLower().Trim().Contains("draft") || firstNode.ToLower().Trim().Contains("drafts") || firstNode.ToLower().EndsWith("entwürfe"))
                                 {
                                     nImageOpen = 2;
                                 }
-                                else if (firstNode.ToLower().Trim().Contains("Calendar") || firstNode.ToLower().Trim().Contains("Events"))
+                                else if (firstNode.ToLower().Trim().Contains("calendar") || firstNode.ToLower().Trim().Contains("events"))
                                 {
                                     nImageOpen = 4;
                                 }
-                                else if (firstNode.ToLower().Trim().Contains("user@mail.example CALENDAR"))
+                                else if (firstNode.ToLower().Trim().Contains("user@mail.example calendar"))
                                 {
                                     nImageOpen = 5;
                                 }
-                                else if (firstNode.ToLower().Trim().Contains("Contact"))
+                                else if (firstNode.ToLower().Trim().Contains("contact"))
                                 {
                                     nImageOpen = 8;
                                 }
-                                else if (firstNode.ToLower().Trim().Contains("Mail preview") || firstNode.ToLower().Trim().Contains("Blog Feeds"))
+                                else if (firstNode.ToLower().Trim().Contains("mail preview") || firstNode.ToLower().Trim().Contains("blog feeds"))
                                 {
                                     nImageOpen = 17;
                                 }
-                                else if (firstNode.ToLower().Trim().Contains("Subscription"))
+                                else if (firstNode.ToLower().Trim().Contains("subscription"))
                                 {
                                     nImageOpen = 13;
                                 }
-                                else if (firstNode.ToLower().Trim().Contains("Task"))
+                                else if (firstNode.ToLower().Trim().Contains("task"))
                                 {
                                     nImageOpen = 18;
                                 }
+                                strFileName = firstNode;
                                 if (firstNode.Length > 4)
                                 {
                                     string StringExtension = firstNode.Substring(firstNode.Length - 4, 4);
@@ -417,7 +416,6 @@ namespace MBOXConverterWizard
                                 }
 
 
-                                strFileName = firstNode;
                                 firstNode = firstNode.Replace(".EML", "");
                                 firstNode = firstNode.Replace(".eml", "");
                                 firstNode = firstNode.Replace(".EMLX", "");

@@ -205,8 +205,11 @@ namespace MBOXConverterWizard
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // A source that cannot be read still ends the loading, and the user is told why.
+                this.FinishTreeLoading();
+                MessageBox.Show(ex.Message, this.appTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 

@@ -40,7 +40,7 @@ namespace MBOXConverterWizard
         private string currentStatusText { get { return strHeading; } set { strHeading = value; } }
         private string caption { get { return strConvertNotes; } }
         private string currentFolderPath { get { return strCurrentFolderPath; } set { strCurrentFolderPath = value; } }
-        private bool showAdditionalMessage { get { return blItemsSkipped; } }
+        private bool showAdditionalMessage { get { return blItemsSkipped; } set { blItemsSkipped = value; } }
         private string FolderPath { get { return strReportFolder; } }
 
         private void AppendTextToFile(string text) { WToLogFile(text); }

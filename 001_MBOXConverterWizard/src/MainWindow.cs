@@ -104,12 +104,11 @@ namespace MBOXConverterWizard
                     }
                     else
                     {
-                        // With a single import, one folder named after the tenant path is created
-                        // at the root. Because slash separation is on, "tenant/Export" becomes
-                        // nested folders. CreateFolder is called without checking first, so it may
-                        // throw if the folder already exists, and the outer catch would end the
-                        // whole import.
-                        CdmsFolderInfo = Client.CreateFolder(MBindInfo.RootUri, strTenant);
+                        // With a single import, one folder named after the tenant path is reused
+                        // if it exists, and otherwise created at the root. Because slash separation
+                        // is on, "tenant/Export" becomes nested folders.
+                        Client.FolderExists(MBindInfo.RootUri, strTenant, out CdmsFolderInfo);
+                        if (CdmsFolderInfo == null) CdmsFolderInfo = Client.CreateFolder(MBindInfo.RootUri, strTenant);
                     }
                 }
 
@@ -499,14 +498,12 @@ namespace MBOXConverterWizard
                             string srcFilepath = srcFoldersList[i].ToString();
                             List<string> Inbox_lst = new List<string>();
                             // Looks for .msg files whose lowercased path contains the text used in
-                            // this test. The search text has an uppercase letter while the path is
-                            // lowercased, so a match depends on how IndexOf compares under the
-                            // current culture.
+                            // this test, which is lowercase too.
                             string[] fileEntries = Directory.GetFiles(srcFilepath, @"*.msg", SearchOption.TopDirectoryOnly);
 
                             for (int j = 0; j < fileEntries.Length; j++)
                             {
-                                if (fileEntries[j].ToLower().IndexOf(@"presRelFiles", 0) != -1)
+                                if (fileEntries[j].ToLower().IndexOf(@"presrelfiles", 0) != -1)
                                 {
                                     Inbox_lst.Add(fileEntries[j]);
                                 }
@@ -628,17 +625,16 @@ namespace MBOXConverterWizard
                                             {
                                                 try
                                                 {
-                                                    // 8 is the length that gets removed. Because the
-                                                    // test is against the full "MID_Imports" text, some
-                                                    // of it stays at the start of the path. A path whose
-                                                    // length is 8 or less leaves the retry loop without
-                                                    // a target folder.
+                                                    // 11 is the length of "MID_Imports", so the path keeps
+                                                    // its separator and what lies below the marker. A
+                                                    // path of 11 characters or fewer leaves the retry
+                                                    // loop without a target folder.
                                                     if (strFolderNames.IndexOf(@"MID_Imports", 0, StringComparison.OrdinalIgnoreCase) == 0)
                                                     {
-                                                        if (strFolderNames.Length > 8)
+                                                        if (strFolderNames.Length > 11)
                                                         {
-                                                            strFolderNames = strFolderNames.Remove(0, 8);
-                                                            strTargetPath = strTargetPath.Remove(0, 8);
+                                                            strFolderNames = strFolderNames.Remove(0, 11);
+                                                            strTargetPath = strTargetPath.Remove(0, 11);
                                                         }
                                                         else
                                                         {
@@ -686,8 +682,7 @@ namespace MBOXConverterWizard
                                                                 // Typed folders are created with slash separation
                                                                 // turned off, so slashes stay in the folder name,
                                                                 // then it is turned back on. If CreateFolder throws,
-                                                                // the flag stays false until the next time it is
-                                                                // set.
+                                                                // the catch turns it back on.
                                                                 Client.UseSlashAsFolderSeparator = false;
                                                                 targetFolderInfo = Client.CreateFolder(importsFolderInfo.Uri, strExchangeFolderName, folderType);
                                                                 Client.UseSlashAsFolderSeparator = true;
@@ -695,6 +690,7 @@ namespace MBOXConverterWizard
                                                         }
                                                         catch
                                                         {
+                                                            Client.UseSlashAsFolderSeparator = true;
                                                             Client.FolderExists(importsFolderInfo.Uri, strFileLocal, out targetFolderInfo);
                                                             if (targetFolderInfo == null)
                                                             {
@@ -859,7 +855,7 @@ namespace MBOXConverterWizard
                                                     Client.FolderExists(MBindInfo.DraftsUri, strExchangeFolderName, out targetFolderInfo);
                                                     if (targetFolderInfo == null) targetFolderInfo = Client.CreateFolder(MBindInfo.DraftsUri, strExchangeFolderName);
                                                 }
-                                                else if (strTargetPath.IndexOf(@"Sent Items\", StringComparison.OrdinalIgnoreCase) != -1 || strTargetPath.IndexOf(@"Sent\", StringComparison.OrdinalIgnoreCase) != -1 || strTargetPath.IndexOf(strSentName + @"\", StringComparison.OrdinalIgnoreCase) != -1)
+                                                else if (strTargetPath.IndexOf(@"Sent Items\", StringComparison.OrdinalIgnoreCase) != -1 || (@"\" + strTargetPath).IndexOf(@"\Sent\", StringComparison.OrdinalIgnoreCase) != -1 || strTargetPath.IndexOf(strSentName + @"\", StringComparison.OrdinalIgnoreCase) != -1)
                                                 {
                                                     int index = strTargetPath.IndexOf(strSentName + @"\", StringComparison.OrdinalIgnoreCase);
                                                     if (index != -1)
@@ -873,11 +869,11 @@ namespace MBOXConverterWizard
                                                         strTargetPath = strTargetPath.Remove(index, 11);
                                                     }
 
-                                                    index = strTargetPath.IndexOf(@"Sent\", StringComparison.OrdinalIgnoreCase);
+                                                    index = (@"\" + strTargetPath).IndexOf(@"\Sent\", StringComparison.OrdinalIgnoreCase);
                                                     if (index != -1)
                                                     {
-                                                        // "Sent\" also matches inside "Unsent\", so that
-                                                        // text can be partly removed from a deeper segment.
+                                                        // Only a whole "Sent" segment matches, so "Unsent\"
+                                                        // is kept as it is.
                                                         strTargetPath = strTargetPath.Remove(index, 5);
                                                     }
                                                     strTargetPath = strTargetPath.Replace(@"sent items\", "");
@@ -1023,6 +1019,7 @@ namespace MBOXConverterWizard
                                                         }
                                                         catch
                                                         {
+                                                            Client.UseSlashAsFolderSeparator = true;
                                                             Client.FolderExists(MBindInfo.RootUri, strFileLocal, out targetFolderInfo);
                                                             if (targetFolderInfo == null)
                                                             {
@@ -1035,7 +1032,7 @@ namespace MBOXConverterWizard
                                                 }
                                             }
                                         }
-                                        catch { }
+                                        catch { Client.UseSlashAsFolderSeparator = true; }
                                     }
                                     else
                                     {
@@ -1143,7 +1140,7 @@ namespace MBOXConverterWizard
                         // "MID_Imports" part removed.
                         ReadFolderStructure(i, 11, null, strFolderNames, srcFoldersList[i].ToString(), "", null, null, targetFolderInfo, srcMboxFiles[i].ToString());
                     }
-                    catch { }
+                    catch { blItemsSkipped = true; }
                 }
 
                 string strProgressBarCount;

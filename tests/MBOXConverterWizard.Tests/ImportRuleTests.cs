@@ -26,7 +26,8 @@ namespace MBOXConverterWizard.Tests
         {
             string source = Source("Local Folders/Contacts", "Local Folders/Shared Calendar");
             Mail.Write(source, "Local Folders/Meetings.maildir/mbox", Mail.Mbox(Mail.Message("meeting", extraHeader: "X-LibTest: IpmAppointment")));
-            Import import = new Import(source, "Local Folders/Contacts", "Local Folders/Shared Calendar", "Local Folders/Meetings.maildir");
+            Mail.Write(source, "Local Folders/Work.mbox/mbox", Mail.Mbox(Mail.Message("work")));
+            Import import = new Import(source, "Local Folders/Contacts", "Local Folders/Shared Calendar", "Local Folders/Meetings.maildir", "Local Folders/Work");
             using (import.Window)
             {
                 import.Run();
@@ -34,6 +35,8 @@ namespace MBOXConverterWizard.Tests
                 Assert.Equal(1, import.Count(Import.User, "Shared Calendar"));
                 Assert.Equal("Appointment", File.ReadAllText(Path.Combine(import.Server, Import.User, "Shared Calendar", ".foldertype")));
                 Assert.Equal("Appointment", File.ReadAllText(Path.Combine(import.Server, Import.User, "Meetings.maildir", ".foldertype")));
+                Assert.Equal(1, import.Count(Import.User, "Work"));
+                Assert.False(File.Exists(Path.Combine(import.Server, Import.User, "Work", ".foldertype")));
             }
         }
 
@@ -47,9 +50,10 @@ namespace MBOXConverterWizard.Tests
                 import.Check("rbtn_SingleImport");
                 import.Control("txt_Tenant").Text = "contoso";
                 import.Run();
+                import.Run();
                 string tenant = "contoso/" + Path.GetFileName(source);
-                Assert.Equal(1, import.Count(Import.User, tenant + "/Local Folders/Inbox"));
-                Assert.Equal(1, import.Count(Import.User, "Calendar/" + (tenant + "/Local Folders/Calendar").Replace("/", "%2F")));
+                Assert.Equal(2, import.Count(Import.User, tenant + "/Local Folders/Inbox"));
+                Assert.Equal(2, import.Count(Import.User, "Calendar/" + (tenant + "/Local Folders/Calendar").Replace("/", "%2F")));
                 Assert.Equal(0, import.Count(Import.User, "Inbox"));
             }
         }
@@ -96,6 +100,13 @@ namespace MBOXConverterWizard.Tests
                 import.Run();
                 Assert.Equal(1, import.Count(Import.User, "Imports/Projects"));
                 Assert.Equal(1, import.Total());
+            }
+            import = new Import(Source("MID_Imports/Calendar", "Local Folders/Inbox"), "MID_Imports/Calendar", "Local Folders/Inbox");
+            using (import.Window)
+            {
+                Directory.CreateDirectory(Path.Combine(import.Server, Import.User, "Imports"));
+                import.Run();
+                Assert.Equal(new[] { "%2FCalendar" }, Directory.GetDirectories(Path.Combine(import.Server, Import.User, "Imports")).Select(Path.GetFileName));
             }
         }
 

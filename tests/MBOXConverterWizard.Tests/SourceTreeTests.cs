@@ -40,5 +40,22 @@ namespace MBOXConverterWizard.Tests
                 Assert.EndsWith(": added", Wizard.Get<Label>(window, "loadingLabel").Text);
             }
         }
+
+        [Fact]
+        public void ScanOfAMissingFolderEndsTheLoadingAndSaysWhy()
+        {
+            string missing = Path.Combine(Wizard.NewFolder(), "missing");
+            List<string> boxes = null;
+            using (MainWindow window = Wizard.Open())
+            {
+                Wizard.Get<PictureBox>(window, "loadingPictureBox").Visible = true;
+                Wizard.Get<TextBox>(window, "sourcePathTextBox").Text = Wizard.WindowsPath(missing);
+                Wizard.Set(window, "strSourceDirectory", Wizard.WindowsPath(missing));
+                Wizard.Get<CheckBox>(window, "includeSubfoldersCheckBox").Checked = true;
+                boxes = Wizard.CloseDialogs(() => Wizard.Call(window, "FillTree"));
+                Assert.False(Wizard.Get<PictureBox>(window, "loadingPictureBox").Visible);
+            }
+            Assert.Contains("missing", Assert.Single(boxes));
+        }
     }
 }
